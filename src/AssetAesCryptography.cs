@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+public class AssetAesCryptography
+{
+  const string AesInitVector = "hogehogehogehogehogehogehogehoge";
+  const string AesKey = "piyopiyopiyopiyopiyopiyopiyopiyo";
+
+  /// <summary>
+  /// A 256-bit block size is Rijndael rather than AES; key and IV must each be 32 bytes in UTF-8 to
+  /// match these sizes.
+  /// </summary>
+  const int BlockSize = 256;
+  const int KeySize = 256;
+
+  public static byte[] Encrypt(byte[] binData)
+  {
+    RijndaelManaged rijndael = new RijndaelManaged();
+    rijndael.Padding = PaddingMode.PKCS7;
+    rijndael.Mode = CipherMode.CBC;
+    rijndael.KeySize = KeySize;
+    rijndael.BlockSize = BlockSize;
+
+    byte[] key = new byte[0];
+    byte[] iv = new byte[0];
+    key = System.Text.Encoding.UTF8.GetBytes (AesKey);
+    iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
+
+    ICryptoTransform encryptor = rijndael.CreateEncryptor(key, iv);
+
+    MemoryStream encryptStream = new System.IO.MemoryStream();
+    CryptoStream cryptStream = new CryptoStream(encryptStream, encryptor, CryptoStreamMode.Write);
+
+    byte[] data = binData;
+
+    cryptStream.Write(data, 0, data.Length);
+
+    // FlushFinalBlock writes the final PKCS7-padded block; without it the tail of the data is
+    // lost. The output is padded up to a multiple of 32 bytes, e.g. 40 bytes of input give 64.
+    cryptStream.FlushFinalBlock();
+    byte[] encryptData = encryptStream.ToArray();
+
+    return encryptData;
+  }
+
+  public static byte[] Decrypt(byte[] binData)
+  {
+    RijndaelManaged rijndael = new RijndaelManaged();
+    rijndael.Padding = PaddingMode.PKCS7;
+    rijndael.Mode = CipherMode.CBC;
+    rijndael.KeySize = KeySize;
+    rijndael.BlockSize = BlockSize;
+
+    byte[] key = new byte[0];
+    byte[] iv = new byte[0];
+    key = System.Text.Encoding.UTF8.GetBytes (AesKey);
+    iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
+
+    ICryptoTransform decryptor = rijndael.CreateDecryptor(key, iv);
+
+    byte[] decryptData = binData;
+    // The result is as long as the ciphertext and is filled by a single Read; bytes after the
+    // decrypted data stay zero, and the plaintext length is not returned.
+    byte[] deData = new Byte[decryptData.Length];
+
+    MemoryStream decryptStream = new MemoryStream(decryptData);
+    CryptoStream cryptStream = new CryptoStream(decryptStream, decryptor, CryptoStreamMode.Read);
+
+    cryptStream.Read(deData, 0, deData.Length);
+
+    return deData;
+  }
+}
