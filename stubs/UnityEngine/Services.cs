@@ -235,7 +235,11 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF'); } }
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        /// <summary>Seconds, read from a WAV header: data size over byte rate.</summary>
+        public float length { get; internal set; }
+    }
     public class RuntimeAnimatorController : Object { }
     public class Material : Object { }
     public class Mesh : Object { }
@@ -301,10 +305,12 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float spatialBlend;
-        public bool isPlaying { get; private set; }
+        float _startTime = float.MinValue;
+
+        public bool isPlaying { get { return clip != null && (loop || Time.time - _startTime < clip.length); } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { _startTime = Time.time; }
+        public void Stop() { _startTime = float.MinValue; }
     }
 
     public class Animator : Behaviour
