@@ -62,10 +62,13 @@ namespace MelroNex
 					prevPositions[i] = positions[i];
 					positions[i] += velocity + force * dt * dt + (animated[i] - positions[i]) * stiffness;
 
-					positions[i] = KeepLength(i);
-					for(int c = 0; c < colliders.Count; ++c){
-						if(colliders[c] != null && colliders[c].enabled && colliders[c].collider != null){
-							positions[i] = PushOut(colliders[c], positions[i]);
+					// The length and the colliders are solved in turn a few times.
+					for(int k = 0; k < 3; ++k){
+						positions[i] = KeepLength(i);
+						for(int c = 0; c < colliders.Count; ++c){
+							if(colliders[c] != null && colliders[c].enabled && colliders[c].collider != null){
+								positions[i] = PushOut(colliders[c], positions[i]);
+							}
 						}
 					}
 					positions[i] = KeepLength(i);
