@@ -55,6 +55,7 @@ public class ConnectCode
         rijndael.Mode = CipherMode.CBC;
         // The key string's UTF-8 bytes must match the key size for Key to be accepted.
         rijndael.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
+        rijndael.IV = System.Text.Encoding.UTF8.GetBytes(AesIV);
 
         System.Security.Cryptography.ICryptoTransform encryptor = rijndael.CreateEncryptor();
 
@@ -87,6 +88,7 @@ public class ConnectCode
         rijndael.Padding = PaddingMode.PKCS7;
         rijndael.Mode = CipherMode.CBC;
         rijndael.Key = System.Text.Encoding.UTF8.GetBytes(AES_KEY);
+        rijndael.IV = System.Text.Encoding.UTF8.GetBytes(AesIV);
 
         System.Security.Cryptography.ICryptoTransform decryptor = rijndael.CreateDecryptor();
 

@@ -85,7 +85,7 @@ public class RigTests
         zone.transform.rotation = Quaternion.LookRotation(Vector3.right);
         EngineLoop.Step();
         zone.windMode = WindZoneMode.Directional;
-        zone.useUnityWindZone = false;
+        zone.windMain = 10;
         Game.Seconds(1);
 
         Assert.True(skirtTip.position.x - rest.x > 0.02f);

@@ -120,14 +120,17 @@ namespace UnityEngine
     {
         static readonly JsonSerializerSettings _settings = new JsonSerializerSettings { ContractResolver = new FieldResolver() };
 
-        /// <summary>Fills public and [SerializeField] fields; the text ends at a NUL, as in Unity.</summary>
+        /// <summary>
+        /// Fills public and [SerializeField] fields from the first JSON value; the text ends at a
+        /// NUL, as in Unity.
+        /// </summary>
         public static T FromJson<T>(string json)
         {
             int nul = json.IndexOf('\0');
             if (nul >= 0) json = json.Substring(0, nul);
             try
             {
-                return JsonConvert.DeserializeObject<T>(json, _settings);
+                return JsonSerializer.Create(_settings).Deserialize<T>(new JsonTextReader(new StringReader(json)));
             }
             catch (JsonException e)
             {
