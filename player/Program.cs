@@ -90,7 +90,7 @@ public static class Program
     // By name or path; among several, an active one that takes taps first.
     public static GameObject Find(string name)
     {
-        GameObject[] found = EngineLoop.SceneObjects().Where(g => g.name == name || g.transform.root != g.transform && Path(g).EndsWith("/" + name)).ToArray();
+        GameObject[] found = EngineLoop.SceneObjects().Where(g => ("/" + Path(g)).EndsWith("/" + name)).ToArray();
         GameObject best = found.OrderByDescending(g => g.activeInHierarchy)
             .ThenByDescending(g => g.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() != null).FirstOrDefault();
         if (best == null) throw new Exception("no object named " + name);

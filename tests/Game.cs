@@ -8,7 +8,7 @@ static class Game
 {
     static bool _registered;
 
-    public static void Start(string scene)
+    public static void Start(string scene, int trainingType = 4, int clearCount = 10)
     {
         if (!_registered)
         {
@@ -19,8 +19,8 @@ static class Game
         typeof(HomeControl).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         PlayerPrefs.DeleteAll();
         UtilButton.ClearLisner();
-        AppBase.trainingType = 4;
-        AppBase.trainingClearCount = 10;
+        AppBase.trainingType = trainingType;
+        AppBase.trainingClearCount = clearCount;
         AppBase.vrCameraEnabled = true;
         Input.acceleration = Vector3.zero;
         Input.gyro.userAcceleration = Vector3.zero;
@@ -35,6 +35,13 @@ static class Game
     public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
     public static void Click(string name) { EngineLoop.Click(Find(name)); }
     public static void Seconds(float seconds) { EngineLoop.StepSeconds(seconds); }
+
+    /// <summary>Holds the accelerometer at x y z for a few frames.</summary>
+    public static void Accel(float x, float y, float z)
+    {
+        Input.acceleration = new Vector3(x, y, z);
+        EngineLoop.Step(3);
+    }
 
     public static bool Playing(string clip)
     {
