@@ -42,6 +42,7 @@ public class YesNoDialog : DialogContents
             });
         }
 
+        yesnoDialog.Show();
         return yesnoDialog;
     }
 }

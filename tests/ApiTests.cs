@@ -9,6 +9,7 @@ public class ApiTests : IDisposable
 {
     GameServer _server;
     TcpListener _silent;
+    readonly IWebProxy _proxy = WebRequest.DefaultWebProxy;
 
     static int FreePort()
     {
@@ -34,6 +35,7 @@ public class ApiTests : IDisposable
         if (_server != null) _server.Stop();
         if (_silent != null) _silent.Stop();
         HTTPClient<ResponseUserData>.AES256_CODE = false;
+        WebRequest.DefaultWebProxy = _proxy;
     }
 
     static T Call<T>(HTTPClient<T> client, out Error error, int frames = 3000) where T : ResponseBase

@@ -94,13 +94,16 @@ namespace AssetBundles
         public static string BaseDownloadingURL { get; set; }
         internal static string[] Manifest { get; set; }
 
-        /// <summary>An empty URL means the bundles under StreamingAssets.</summary>
+        /// <summary>An empty URL means the bundles under StreamingAssets; a new source starts clean.</summary>
         public static void SetSourceAssetBundleURL(string absolutePath)
         {
             if (string.IsNullOrEmpty(absolutePath)) absolutePath = new Uri(Application.streamingAssetsPath).AbsoluteUri;
             if (!absolutePath.EndsWith("/")) absolutePath += "/";
             BaseDownloadingURL = absolutePath + Utility.GetPlatformName() + "/";
             Manifest = null;
+            _loaded.Clear();
+            _errors.Clear();
+            _downloading.Clear();
         }
 
         public static void SetDevelopmentAssetBundleServer()

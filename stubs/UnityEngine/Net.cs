@@ -43,7 +43,7 @@ namespace UnityEngine
             this.url = url;
             responseHeaders = new Dictionary<string, string>();
             bytes = new byte[0];
-            ThreadPool.QueueUserWorkItem(_ => Run(postData, headers ?? new Dictionary<string, string>()));
+            new Thread(() => Run(postData, headers ?? new Dictionary<string, string>())) { IsBackground = true }.Start();
         }
 
         void Run(byte[] postData, Dictionary<string, string> headers)
