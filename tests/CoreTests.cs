@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -50,5 +51,21 @@ public class CoreTests
         Assert.Equal(new Vector2(640, 1136), GameSettings.GetOrientation());
 
         Assert.Equal("Android", GameSettings.GetPlatformName());
+    }
+
+    [Fact]
+    public void SingletonIsMadeFromItsPrefabOnceAndReused()
+    {
+        Game.Start(SceneName.TitleScene);
+        TransitionManager first = SingletonMono<TransitionManager>.Instance;
+        GameObject copy = Object.Instantiate(first.gameObject);
+        EngineLoop.Step();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(SceneName.HomeScene);
+
+        Assert.Same(first, SingletonMono<TransitionManager>.Instance);
+        Assert.True(first);
+        Assert.False(copy);
+        Assert.Single(Object.FindObjectsOfType<TransitionManager>());
+        Assert.Equal("TransitionManager", first.name);
     }
 }
