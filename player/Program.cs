@@ -33,8 +33,9 @@ public static class Program
         reader.Start();
 
         SceneManager.LoadScene(args.Length > 0 ? args[0] : SceneName.SplashScene);
+        EngineLoop.Step();
         Stopwatch clock = Stopwatch.StartNew();
-        long frame = 0;
+        long frame = 1;
         while (!_quit)
         {
             string command;
