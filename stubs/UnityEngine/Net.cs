@@ -138,8 +138,6 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, _settings); }
-
         class FieldResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)

@@ -49,7 +49,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isShowingSplashScreen { get { return false; } }
         public static bool HasProLicense() { return false; }
-        public static string dataPath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
         public static string persistentDataPath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"); } }
 
@@ -166,8 +165,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
@@ -228,7 +225,6 @@ namespace UnityEngine
     {
         readonly byte[] _bytes;
 
-        public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { _bytes = bytes; }
 
         public byte[] bytes { get { return _bytes; } }

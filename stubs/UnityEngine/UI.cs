@@ -32,8 +32,6 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, arguments = arguments });
         }
 
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-
         protected void InvokePersistent(object[] dynamicArguments)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToList())
@@ -55,7 +53,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction> _calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { _calls.Add(call); }
-        public void RemoveListener(UnityAction call) { _calls.Remove(call); }
         public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke()
         {
@@ -70,7 +67,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
         public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke(T0 arg0)
         {
@@ -109,7 +105,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position { get; set; }
     }
 }
 
