@@ -132,7 +132,6 @@ public static class Scenes
         Btn("BackButton", canvas).gameObject.AddComponent<CommonBackButton>();
 
         OrbitCamera();
-        Cursor(Model());
         Obj("WindZone").AddComponent<PhysicalBoneWindZone>();
     }
 
@@ -142,7 +141,6 @@ public static class Scenes
         DemonstrationControl control = Obj("DemonstrationControl").AddComponent<DemonstrationControl>();
         Btn("SkipButton", Obj("Canvas"), control, "OnClick");
         TrainingCamera();
-        Cursor(Model());
     }
 
     static void PrePractice()
@@ -174,7 +172,6 @@ public static class Scenes
         control.ValueText = Label("ValueText", canvas);
         TrainingCamera();
         Shake(canvas);
-        Cursor(Model());
     }
 
     static void Result()
@@ -187,7 +184,6 @@ public static class Scenes
         Set(control, "popupResult", YesNoPopup("PopupResult", canvas));
         Set(control, "normaClearImage", Picture("NormaClear", canvas).gameObject);
         TrainingCamera();
-        Cursor(Model());
     }
 
     // ---- parts shared by scenes ----
@@ -238,21 +234,12 @@ public static class Scenes
         }
     }
 
-    // The gaze cursor that the head follows.
-    static void Cursor(GameObject model)
-    {
-        if (model == null) return;
-        GameObject cursor = Obj("Cursor");
-        cursor.transform.position = new Vector3(0, 1.5f, -1f);
-        cursor.AddComponent<CursorHit>().headLook = model.GetComponent<HeadLookController>();
-    }
-
     // ---- prefabs ----
 
     static GameObject Shoko()
     {
         GameObject root = Tagged(Obj("shoko90"), "ModelObject");
-        root.AddComponent<Animator>();
+        root.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(AppBase.ANIMATION_IDLE);
         ShokoObjectScript shoko = root.AddComponent<ShokoObjectScript>();
         Set(shoko, "lookAt", Obj("LookAt", root, new Vector3(0, 1.2f, 0)));
         Set(shoko, "faceDummy", Obj("FaceDummy", root, new Vector3(0, 1.5f, 0.05f)));
@@ -286,6 +273,8 @@ public static class Scenes
         HeadLookController look = root.AddComponent<HeadLookController>();
         look.rootNode = root.transform;
         look.segments = new[] { new BendingSegment { firstTransform = spine.transform, lastTransform = head.transform } };
+        // The gaze cursor in front of her face, at about the camera's distance, that the head follows.
+        Obj("Cursor", root, new Vector3(0, 1.5f, 1.2f)).AddComponent<CursorHit>().headLook = look;
         return root;
     }
 

@@ -127,4 +127,16 @@ public class RigTests
         float yaw = chain[2].eulerAngles.y;
         Assert.InRange(yaw, 25f, segment.maxAngleDifference + 0.5f);
     }
+
+    [Fact]
+    public void OnTheFirstHomeVisitSheIdlesAndLooksAtTheGazeCursor()
+    {
+        Game.Start(SceneName.HomeScene);
+        Game.Seconds(2);
+        Assert.Equal("idle3", Game.Get<Animator>("shoko90(Clone)").runtimeAnimatorController.name);
+
+        Transform head = Game.Find("Head").transform;
+        Vector3 toCursor = Game.Find("shoko90(Clone)/Cursor").transform.position - head.position;
+        Assert.True(Vector3.Angle(head.forward, toCursor) < 15f);
+    }
 }

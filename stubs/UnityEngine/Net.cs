@@ -2,7 +2,7 @@
 // WWW does real HTTP (and file://) through WebRequest in the background, so the http_proxy
 // setting reaches it; JsonUtility hands on to Newtonsoft.Json with Unity's field rules;
 // AndroidJavaObject calls the static method of the same name on a C# class of the Java class's
-// full name (the plug-in stand-ins in stubs/).
+// full name (the plug-in stand-ins in stubs/, loaded from Plugins.dll when no caller has yet).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -167,7 +167,8 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            _type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
+            _type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null)
+                ?? Type.GetType(className + ", Plugins");
             if (_type == null) throw new Exception("java.lang.ClassNotFoundException: " + className);
         }
 
