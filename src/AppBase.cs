@@ -189,6 +189,7 @@ public class AppBase
                 break;
             case (int)CostumeType.CELEB_TYPE:
 
+                modelKind = CHARACTER_COSTUME3_MODEL_NAME;
                 break;
         }
 

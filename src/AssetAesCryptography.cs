@@ -63,14 +63,20 @@ public class AssetAesCryptography
     ICryptoTransform decryptor = rijndael.CreateDecryptor(key, iv);
 
     byte[] decryptData = binData;
-    // The result is as long as the ciphertext and is filled by a single Read; bytes after the
-    // decrypted data stay zero, and the plaintext length is not returned.
+    // The buffer is as long as the ciphertext; it is read until the stream ends and then cut to
+    // the plaintext's length.
     byte[] deData = new Byte[decryptData.Length];
 
     MemoryStream decryptStream = new MemoryStream(decryptData);
     CryptoStream cryptStream = new CryptoStream(decryptStream, decryptor, CryptoStreamMode.Read);
 
-    cryptStream.Read(deData, 0, deData.Length);
+    int length = 0;
+    int read;
+    while ((read = cryptStream.Read(deData, length, deData.Length - length)) > 0)
+    {
+      length += read;
+    }
+    Array.Resize(ref deData, length);
 
     return deData;
   }

@@ -265,7 +265,10 @@ public class AssetBundleLoader : SingletonMono<AssetBundleLoader>
             // タイムアウトした場合は、ダウンロードリストの削除のみ行なって
             // ダウンロードしなくて良いやつかどうかの判定をして
             AssetBundleManager.CleanDownloadingData( assetBundleName );
-            YesNoDialog.Create( "タイムアウト" , "接続がタイムアウトしました。\n再接続しますか？" , ReLoad , DownloadEnd );
+            // Declining ends the download and then calls the failed callback of this load.
+            System.Action declined = DownloadEnd;
+            declined += _currentLoadBundle._failed;
+            YesNoDialog.Create( "タイムアウト" , "接続がタイムアウトしました。\n再接続しますか？" , ReLoad , declined );
         } else {
             OnFailed();
         }

@@ -307,6 +307,7 @@ public class AudioManager : SingletonMono<AudioManager>
     private void Update()
     {
         // Volume changes only while a fade is active. Otherwise it stays where the setter left it.
+        // The fade moves the source alone, so the saved BGM volume is kept.
         if (!_isFading)
         {
             return;
@@ -316,7 +317,7 @@ public class AudioManager : SingletonMono<AudioManager>
         {
             // At the default rate of 0.9, fading from 0 to 1 takes about 1.1 s. The volume can
             // pass the goal by up to one frame's step before completion.
-            BgmVolume += Time.deltaTime * _fadeSpeedRate;
+            _bgmSource.volume += Time.deltaTime * _fadeSpeedRate;
             if (_goalVolume <= _bgmSource.volume)
             {
                 FadeComplete();
@@ -324,7 +325,7 @@ public class AudioManager : SingletonMono<AudioManager>
         }
         else
         {
-            BgmVolume -= Time.deltaTime * _fadeSpeedRate;
+            _bgmSource.volume -= Time.deltaTime * _fadeSpeedRate;
 
             if (_bgmSource.volume <= _goalVolume)
             {

@@ -95,15 +95,20 @@ public class ConnectCode
         // BASE64をバイナリに変換
         byte[] enStr = System.Convert.FromBase64String(text);
 
-        // Buffer is as long as the ciphertext, so it can be longer than the plaintext the stream
-        // returns.
+        // Buffer is as long as the ciphertext, then cut to the plaintext the stream returns.
         byte[] strDec = new byte[enStr.Length];
 
         System.IO.MemoryStream msDecrypt = new System.IO.MemoryStream(enStr);
         var csDecrypt = new System.Security.Cryptography.CryptoStream(msDecrypt, decryptor, System.Security.Cryptography.CryptoStreamMode.Read);
 
-        // A single Read call. Its return count is not used, so unread tail bytes stay zero.
-        csDecrypt.Read(strDec, 0, strDec.Length);
+        // Reads until the stream ends, so the last byte is the manual padding's value.
+        int length = 0;
+        int read;
+        while ((read = csDecrypt.Read(strDec, length, strDec.Length - length)) > 0)
+        {
+            length += read;
+        }
+        Array.Resize(ref strDec, length);
 
         // 最後の一文字を取得して、
         int orgDigit = (int)strDec[strDec.Length - 1];

@@ -182,11 +182,20 @@ public abstract class HTTPClient<T> where T : ResponseBase
                 if (errorResponse.errorCode == (int)ConnectStatus.SUCCESS)
                 {
                     Debug.Log("responceText:" + responceText);
-                    T response = JsonUtility.FromJson<T>(responceText);
+                    T response;
+                    try
+                    {
+                        response = JsonUtility.FromJson<T>(responceText);
+                    }
+                    catch (ArgumentException)
+                    {
+                        response = null;
+                    }
 
                     if (response == null)
                     {
                         Debug.LogError(" json パースエラー " + responceText);
+                        ConnectFailed(new Error(Error.CodeType.JSON_PARSE_FAILED, "json パースエラー"));
                     }
                     else
                     {
@@ -440,7 +449,12 @@ public abstract class HTTPClient<T> where T : ResponseBase
         {
             if (0 <= tmpRequestHeaders[GZIP_HEADER_KEY].IndexOf(GZIP_HEADER_VAL))
             {
+#if UNITY_ANDROID && !UNITY_EDITOR
                 tmpResponceText = GZIPutil.Decompress(www.bytes);
+#else
+                // The Java plug-in exists only in an Android player.
+                tmpResponceText = Encoding.UTF8.GetString(GZIPutil.DecompressBinary(www.bytes));
+#endif
             }
         }
 

@@ -33,9 +33,8 @@ public class PrePracticeControl : MonoBehaviour
 
         if (Model != null) {
             AppBase.setModelIdleMotion (Model, "idle");
+            Model.transform.eulerAngles = new Vector3(0, 170, 0);
         }
-        
-        Model.transform.eulerAngles = new Vector3(0, 170, 0);
         
         Sprite[] sprites = Resources.LoadAll<Sprite>("Sprites/Training/Ready");  
         

@@ -45,8 +45,8 @@ public class ResultControl : MonoBehaviour
     {
         time += Time.deltaTime;
         
-        // From 3 s onward this block runs on every frame until the scene changes.
-        if (time >= 3f)
+        // From 3 s onward the popup is set up once, on the first frame it is still hidden.
+        if (time >= 3f && !popupResult.activeSelf)
         {
             normaClearImage.SetActive(false);
             

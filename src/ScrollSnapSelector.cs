@@ -89,9 +89,10 @@ public class ScrollSnapSelector : MonoBehaviour, IBeginDragHandler, IEndDragHand
 
 	// 指定したオブジェクトがScreenを画面の左一杯にいるPosition
 	Vector2 GetSnapPosition( int index ) {
-		// Only the scrolling axis is moved; the other axis keeps its current normalized value.
-		float normalizedPositionX = _scrollRect.horizontal && ChildCount > 0 ? index * PerPage : _scrollRect.normalizedPosition.x;
-		float normalizedPositionY = _scrollRect.vertical && ChildCount > 0 ? index * PerPage : _scrollRect.normalizedPosition.y;
+		// Only the scrolling axis is moved; the other axis keeps its current normalized value. A
+		// single child has no spacing, so it keeps its current value too.
+		float normalizedPositionX = _scrollRect.horizontal && ChildCount > 1 ? index * PerPage : _scrollRect.normalizedPosition.x;
+		float normalizedPositionY = _scrollRect.vertical && ChildCount > 1 ? index * PerPage : _scrollRect.normalizedPosition.y;
 
 		return new Vector2( normalizedPositionX, normalizedPositionY );
 	}

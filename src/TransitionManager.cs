@@ -63,13 +63,15 @@ public class TransitionManager : SingletonMono<TransitionManager>
             return false;
         }
 
-        // Read before NowSceneName changes, so it names the scene being left.
-        LastSceneName = SceneManager.GetActiveScene().name;
-        if (LastSceneName.Equals(sceneName.ToString()))
+        // Read before NowSceneName changes, so it names the scene being left. A refused request
+        // leaves LastSceneName as it was.
+        string activeSceneName = SceneManager.GetActiveScene().name;
+        if (activeSceneName.Equals(sceneName.ToString()))
         {
             Debug.Log(" 同一のシーンに遷移しようとしています。");
             return false;
         }
+        LastSceneName = activeSceneName;
 
         NowSceneName = sceneName.ToString();
         _transitionComplete = callBack;
@@ -90,12 +92,13 @@ public class TransitionManager : SingletonMono<TransitionManager>
     {
         IsTransition = false;
 
-        if (_transitionComplete != null)
-        {
-            _transitionComplete();
-        }
-        // Cleared after the call so the callback is never reused. A callback that starts a new
-        // transition has its own callback cleared here.
+        // Cleared before the call so the callback is never reused, while a callback that starts a
+        // new transition keeps that transition's own callback.
+        System.Action transitionComplete = _transitionComplete;
         _transitionComplete = null;
+        if (transitionComplete != null)
+        {
+            transitionComplete();
+        }
     }
 }

@@ -12,10 +12,10 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
     /// Defaults for setTransition(ColorTint), which Awake calls only when it had to add the Button
     /// itself.
     /// </summary>
-    private Color BaseNormalColor = new Color(255, 255, 255, 255);          //Color型で変数定義
-    private Color BaseHighlightedColor = new Color(255, 255, 255, 255);     //Color型で変数定義
-    private Color BasePressedColor = new Color(200, 200, 200, 255);         //Color型で変数定義
-    private Color BaseDisabledColor = new Color(200, 200, 200, 128);        //Color型で変数定義
+    private Color BaseNormalColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);          //Color型で変数定義
+    private Color BaseHighlightedColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);     //Color型で変数定義
+    private Color BasePressedColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 255 / 255f);         //Color型で変数定義
+    private Color BaseDisabledColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 128 / 255f);        //Color型で変数定義
     private float BaseColorMultiplier = 1f;                                 //float型で変数定義
     private float BaseFadeDuration = 0.1f;                                  //float型で変数定義
 
@@ -71,10 +71,10 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
                 OnClick_Method.Invoke(obj, new object[] { this.gameObject.name });
             }
         } else {
-            // A listener that calls AddListener or RemoveLisner inside its callback changes
-            // _controller mid-loop, and the enumeration throws InvalidOperationException. An
-            // object added twice is called twice.
-            foreach (var obj in _controller) {
+            // The loop runs over a copy, so a listener may call AddListener or RemoveLisner inside
+            // its callback; the change applies from the next event. An object added twice is
+            // called twice.
+            foreach (var obj in _controller.ToArray()) {
                 Type objType = obj.GetType();
                 MethodInfo OnClick_Method = objType.GetMethod("OnClick");
                 if (OnClick_Method != null) {
@@ -101,7 +101,7 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
                 OnClick_Method.Invoke(obj, new object[] { this.gameObject.name });
             }
         } else {
-            foreach (var obj in _controller) {
+            foreach (var obj in _controller.ToArray()) {
                 Type objType = obj.GetType();
                 MethodInfo OnClick_Method = objType.GetMethod("OnPointerDown");
                 if (OnClick_Method != null) {
@@ -127,7 +127,7 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
                 OnClick_Method.Invoke(obj, new object[] { this.gameObject.name });
             }
         } else {
-            foreach (var obj in _controller) {
+            foreach (var obj in _controller.ToArray()) {
                 Type objType = obj.GetType();
                 MethodInfo OnClick_Method = objType.GetMethod("OnPointerEnter");
                 if (OnClick_Method != null) {
@@ -153,7 +153,7 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
                 OnClick_Method.Invoke(obj, new object[] { this.gameObject.name });
             }
         } else {
-            foreach (var obj in _controller) {
+            foreach (var obj in _controller.ToArray()) {
                 Type objType = obj.GetType();
                 MethodInfo OnClick_Method = objType.GetMethod("OnPointerUp");
                 if (OnClick_Method != null) {
@@ -179,7 +179,7 @@ public class UtilButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandler,
                 OnClick_Method.Invoke(obj, new object[] { this.gameObject.name });
             }
         } else {
-            foreach (var obj in _controller) {
+            foreach (var obj in _controller.ToArray()) {
                 Type objType = obj.GetType();
                 MethodInfo OnClick_Method = objType.GetMethod("OnPointerExit");
                 if (OnClick_Method != null) {

@@ -6,6 +6,11 @@ using UnityEngine.UI;
 /// </summary>
 public class UtilDeviceDetection
 {
+    // センサーごとの平滑値（前回までのローパスフィルター出力）
+    private static Vector3 lowPassAcceleration;
+    private static Vector3 lowPassUserAcceleration;
+    private static Vector3 lowPassGravity;
+
     // コンストラクタ
     public UtilDeviceDetection()
     {
@@ -16,10 +21,9 @@ public class UtilDeviceDetection
     /// </summary>
     /// <returns>加速度値</returns>
     public static Vector3 calcAcceleration() {
-        // The filter keeps no state between calls; it only blends the current sample with a
-        // rotated copy of itself.
+        // Each sensor keeps its own filtered value between calls.
         Vector3 deviceDetection = Input.acceleration;
-		deviceDetection = lowPassFilter (deviceDetection);
+		deviceDetection = lowPassFilter (deviceDetection, ref lowPassAcceleration);
         return deviceDetection;
     }
     
@@ -29,7 +33,7 @@ public class UtilDeviceDetection
     /// <returns>ユーザー加速度値</returns>
     public static Vector3 calcUserAcceleration() {
         Vector3 deviceDetection = Input.gyro.userAcceleration;
-		deviceDetection = lowPassFilter (deviceDetection);
+		deviceDetection = lowPassFilter (deviceDetection, ref lowPassUserAcceleration);
 		return deviceDetection;
     }
     
@@ -39,7 +43,7 @@ public class UtilDeviceDetection
     /// <returns>重力加速度値.</returns>
     public static Vector3 calcGravity() {
         Vector3 deviceDetection = Input.gyro.gravity;
-		deviceDetection = lowPassFilter (deviceDetection);
+		deviceDetection = lowPassFilter (deviceDetection, ref lowPassGravity);
         return deviceDetection;
     }
     
@@ -47,21 +51,16 @@ public class UtilDeviceDetection
     /// ローパスフィルター（遠心力除去）
     /// </summary>
     /// <param name="deviceDetection">デバイス情報</param>
+    /// <param name="lowPassValue">そのセンサーの平滑値</param>
     /// <returns>デバイス情報(遠心力除去済み)</returns>
-    private static Vector3 lowPassFilter(Vector3 deviceDetection)
+    private static Vector3 lowPassFilter(Vector3 deviceDetection, ref Vector3 lowPassValue)
     {
-        // Two passes, each mixing 10 % of the vector rotated a quarter turn about z with z
-        // negated, e.g. (1,0,0) becomes (0.9,0.1,0) and then (0.8,0.18,0).
-        for(int i=0; i<2; i++)
-        {
-            //直交座標系の基本ベクトルで回転
-            Vector3 orthonormalBasisVec = new Vector3(-deviceDetection.y , deviceDetection.x , -deviceDetection.z);
-            
-            // 回転したベクトルを一定割合で合成して平滑化する
-            deviceDetection = 0.9f * deviceDetection + 0.1f * orthonormalBasisVec;
-        }
+        // Each call moves the kept value 10 % of the way to the new reading, e.g. a reading held
+        // at (1,0,0) from zero gives (0.1,0,0), then (0.19,0,0).
+        // 前回の平滑値に新しい値を一定割合で合成して平滑化する
+        lowPassValue = 0.9f * lowPassValue + 0.1f * deviceDetection;
         
-        return deviceDetection;
+        return lowPassValue;
     }
     
     /// <summary>
@@ -74,10 +73,11 @@ public class UtilDeviceDetection
         // xValue and inside are the lengths of the user acceleration and gravity vectors.
         float xValue = Mathf.Sqrt(Mathf.Pow(userAccelerationDetection.x, 2) + Mathf.Pow(userAccelerationDetection.y, 2) + Mathf.Pow(userAccelerationDetection.z, 2)); 
         float inside = Mathf.Sqrt(Mathf.Pow(gravityDetection.x, 2) + Mathf.Pow(gravityDetection.y, 2) + Mathf.Pow(gravityDetection.z, 2)); 
-        // By precedence this is dot / xValue * inside, so power below equals dot × |gravity|. A
-        // zero user acceleration gives 0/0, which is NaN; NaN fails both squat threshold tests.
+        // outside is the cosine of the angle between them, so power below is the component of the
+        // user acceleration along gravity. A zero user acceleration gives 0/0, which is NaN; NaN
+        // fails both squat threshold tests.
         float outside = ((userAccelerationDetection.x * gravityDetection.x + userAccelerationDetection.y * gravityDetection.y +
-            userAccelerationDetection.z * gravityDetection.z) / xValue * inside);
+            userAccelerationDetection.z * gravityDetection.z) / (xValue * inside));
         // Rounded to 0.01, which is the resolution the ±0.15 squat thresholds compare against.
         float power = Mathf.Round(xValue * outside * 100) / 100;
         return power;

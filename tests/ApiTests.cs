@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -96,7 +97,30 @@ public class ApiTests : IDisposable
 
         Assert.Null(error);
         Assert.Equal("1", registered.UserDataList[0].UserId);
-        Assert.StartsWith("appli_version=1.0.0&guid=x", ConnectCode.Decode(ConnectCode.Encode("appli_version=1.0.0&guid=x")));
+        Assert.Equal("appli_version=1.0.0&guid=x", ConnectCode.Decode(ConnectCode.Encode("appli_version=1.0.0&guid=x")));
+    }
+
+    [Fact]
+    public void ReplyThatIsNotJsonEndsInParseFailure()
+    {
+        Game.Start(SceneName.SplashScene);
+        int port = FreePort();
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add("http://*:" + port + "/");
+        listener.Start();
+        listener.BeginGetContext(r =>
+        {
+            HttpListenerResponse response = listener.EndGetContext(r).Response;
+            byte[] page = Encoding.UTF8.GetBytes("<html>maintenance</html>");
+            response.OutputStream.Write(page, 0, page.Length);
+            response.Close();
+        }, null);
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+        Error error;
+
+        Assert.Null(Call(new APIGetUrl(), out error));
+        Assert.Equal(Error.CodeType.JSON_PARSE_FAILED, error.Code);
+        listener.Stop();
     }
 
     [Fact]

@@ -130,10 +130,12 @@ public class BundleTests : IDisposable
         Assert.True(failed);
         EngineLoop.Click(DialogButtons("エラー")[1].gameObject);
 
-        loader.LoadAsset<TextAsset>("texts", "first", a => { }, () => { });
+        failed = false;
+        loader.LoadAsset<TextAsset>("texts", "first", a => { }, () => failed = true);
         Game.Seconds(61);
         EngineLoop.Click(DialogButtons("タイムアウト")[1].gameObject);
         Assert.Equal(0, loader.GetDownloadListCount());
+        Assert.True(failed);
     }
 
     [Fact]

@@ -36,11 +36,11 @@ static class Game
     public static void Click(string name) { EngineLoop.Click(Find(name)); }
     public static void Seconds(float seconds) { EngineLoop.StepSeconds(seconds); }
 
-    /// <summary>Holds the accelerometer at x y z for a few frames.</summary>
+    /// <summary>Holds the accelerometer at x y z for 0.4 s, long enough for the game's low-pass filter to settle.</summary>
     public static void Accel(float x, float y, float z)
     {
         Input.acceleration = new Vector3(x, y, z);
-        EngineLoop.Step(3);
+        EngineLoop.Step(24);
     }
 
     public static bool Playing(string clip)

@@ -14,6 +14,9 @@ public class SceneTests
         Assert.Equal("SplashScene", Game.Scene);
         Game.Seconds(4);
         Assert.Equal("TitleScene", Game.Scene);
+        Game.Click("Start");
+        Game.Seconds(6);
+        Assert.Equal("HomeScene", Game.Scene);
     }
 
     [Fact]
@@ -109,6 +112,12 @@ public class SceneTests
         Assert.Equal("CostumeScene", Game.Scene);
         Assert.False(transition.IsTransition);
         Assert.Equal("HomeScene", transition.LastSceneName);
+
+        bool done = false;
+        transition.LoadSceneEffect<TransitionFade>(SceneName.HomeScene, () => transition.LoadSceneEffect<TransitionFade>(SceneName.TitleScene, () => done = true));
+        Game.Seconds(3);
+        Assert.Equal("TitleScene", Game.Scene);
+        Assert.True(done);
     }
 
     [Fact]
@@ -130,6 +139,7 @@ public class SceneTests
         audio.FadeBGM(0f, false, null);
         Game.Seconds(1.5f);
         Assert.Equal(0f, bgm.volume);
+        Assert.Equal(0.2f, audio.BgmVolume);
     }
 
     public class Listener
@@ -138,12 +148,21 @@ public class SceneTests
         public void OnClick(string name) { clicks.Add(name); }
     }
 
+    public class Leaver
+    {
+        public int clicks;
+        public void OnClick(string name) { clicks++; UtilButton.RemoveLisner(this); }
+    }
+
     [Fact]
     public void UtilButtonTapReachesListenersOrOnlyTheNewestExclusiveOne()
     {
         Game.Start(SceneName.TitleScene);
         new GameObject("Tap").AddComponent<UtilButton>();
+        Assert.Equal(128 / 255f, Game.Get<Button>("Tap").colors.disabledColor.a, 3);
         Listener a = new Listener(), b = new Listener(), locked = new Listener(), newest = new Listener();
+        Leaver leaver = new Leaver();
+        UtilButton.AddListener(leaver);
         UtilButton.AddListener(a);
         UtilButton.AddListener(b);
         Game.Click("Tap");
@@ -153,6 +172,7 @@ public class SceneTests
         UtilButton.RemoveLisner(newest);
         Game.Click("Tap");
 
+        Assert.Equal(1, leaver.clicks);
         Assert.Equal(new[] { "Tap" }, a.clicks);
         Assert.Equal(new[] { "Tap" }, b.clicks);
         Assert.Equal(new[] { "Tap" }, newest.clicks);
@@ -172,6 +192,13 @@ public class SceneTests
         Assert.Equal(0.5f, scroll.horizontalNormalizedPosition);
 
         snap.OnCenter(2);
+        Game.Seconds(1);
+        Assert.Equal(1f, scroll.horizontalNormalizedPosition);
+
+        Object.Destroy(Game.Find("Costume1(Clone)"));
+        Object.Destroy(Game.Find("Costume2(Clone)"));
+        EngineLoop.Step();
+        snap.OnCenter(0);
         Game.Seconds(1);
         Assert.Equal(1f, scroll.horizontalNormalizedPosition);
     }

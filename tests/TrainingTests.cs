@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -53,14 +54,14 @@ public class TrainingTests
         Game.Start(SceneName.PracticeScene, 2);
         Game.Accel(0, -0.9f, 0);
         Game.Accel(0, -0.9f, 0);
-        Game.Accel(0, -0.5f, -0.6f);
+        Game.Accel(0, -0.4f, -0.6f);
         Game.Accel(0, -0.9f, 0);
         Assert.Equal("2 / 10 回", Count);
 
         Game.Start(SceneName.PracticeScene, 3);
         Game.Accel(0, 0, -0.6f);
         Game.Accel(0, 0, -0.6f);
-        Game.Accel(0, -1, 0);
+        Game.Accel(0, -1, 0.1f);
         Game.Accel(0, 0, -0.6f);
         Assert.Equal("2 / 10 回", Count);
     }
@@ -131,7 +132,13 @@ public class TrainingTests
 
         Game.Start(SceneName.ResultScene, 1, 10);
         Game.Seconds(3.5f);
+        StringWriter log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        Debug.logger.logEnabled = true;
         Game.Click("PopupResult/Button/no");
+        Console.SetError(stderr);
+        Assert.DoesNotContain("遷移演出中", log.ToString());
         Game.Seconds(1.5f);
         Assert.Equal("HomeScene", Game.Scene);
 
@@ -174,6 +181,10 @@ public class TrainingTests
         Game.Accel(0, 0, -0.7f);
         Assert.Equal("SITUP COUNT：0", Game.Get<Text>("SitUpCount").text);
         Game.Accel(0, 0, 1);
+        Game.Accel(0, 0, -0.7f);
+        Assert.Equal("SITUP COUNT：1", Game.Get<Text>("SitUpCount").text);
+        Input.acceleration = new Vector3(0, 0, 1);
+        EngineLoop.Step();
         Game.Accel(0, 0, -0.7f);
         Assert.Equal("SITUP COUNT：1", Game.Get<Text>("SitUpCount").text);
         Assert.StartsWith("accel-X：", Game.Get<Text>("AccelValue").text);

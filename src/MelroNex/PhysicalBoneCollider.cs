@@ -182,9 +182,9 @@ namespace MelroNex
                 Offset.y *= collider.transform.lossyScale.y;
                 Offset.z *= collider.transform.lossyScale.z;
                 size = boxCollider.size;
-                size.x *= collider.transform.lossyScale.x;
-                size.y *= collider.transform.lossyScale.y;
-                size.z *= collider.transform.lossyScale.z;
+                size.x *= scale.x;
+                size.y *= scale.y;
+                size.z *= scale.z;
                 halfSize = size / 2;
                 // Half of the box diagonal. For size (2, 2, 1) it is sqrt(9) / 2 = 1.5, which
                 // equals halfSize.magnitude.

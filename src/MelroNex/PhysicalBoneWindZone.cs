@@ -71,7 +71,7 @@ namespace MelroNex
 			// The pulse period is forceTime2 / windPulseFrequency. For example, 0.1 / 0.5 gives
 			// 0.2 s.
 			if(forceTimer2 < (forceTime2 / windPulseFrequency)){
-				r2 = Mathf.Lerp(prevRand2, rand2, (forceTimer2 / forceTime2));
+				r2 = Mathf.Lerp(prevRand2, rand2, (forceTimer2 / (forceTime2 / windPulseFrequency)));
 			}else{
 				r2 = rand2;
 				prevRand2 = rand2;

@@ -125,8 +125,7 @@ public class GameServer
 
     Dictionary<string, string> Parse(string text)
     {
-        // ConnectCode.Decode leaves the padding and the cipher's zero bytes after the text.
-        if (_aes && text.Length > 0) text = ConnectCode.Decode(Uri.UnescapeDataString(text)).TrimEnd(Enumerable.Range(0, 32).Select(c => (char)c).ToArray());
+        if (_aes && text.Length > 0) text = ConnectCode.Decode(Uri.UnescapeDataString(text));
         var result = new Dictionary<string, string>();
         foreach (string pair in text.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
         {
