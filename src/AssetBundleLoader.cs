@@ -20,8 +20,8 @@ public class AssetBundleLoader : SingletonMono<AssetBundleLoader>
         base.Awake();
 
         // editor上だったら、そのままのサーバー設定を使用する
-        const bool endit = false ;
-        if(endit) { // development  ,  local
+        const bool useDevelopmentServer = false ;
+        if(useDevelopmentServer) { // development  ,  local
                     AssetBundleManager.SetDevelopmentAssetBundleServer();
             // 初期設定OKに変更
             _initializeComplete = true;

@@ -3,8 +3,8 @@ using UnityEngine;
 public class MoveCameraNomal : MonoBehaviour {
 	private Quaternion gyro;
 	float cameraPositionZ = 0.47f;
-	Vector3 modelObject;
-	Vector3 modelObject2;
+	Vector3 facePosition;
+	Vector3 footPosition;
 	Vector3 vectorPosition;
 
 	void Start () {
@@ -22,24 +22,24 @@ public class MoveCameraNomal : MonoBehaviour {
 	 */
 	void objectCoordinate() {
 		float modelSize;
-		float positionY = 0f;
+		float offsetZ = 0f;
 		GameObject lookObject = GameObject.FindGameObjectWithTag("ModelObject");
 		if (lookObject != null) {
 			//object look
 			ShokoObjectScript ObjectScript = lookObject.GetComponent<ShokoObjectScript>();
 			GameObject cameraObject = ObjectScript.getLookAt();
-			GameObject modelObject = ObjectScript.getFaceDummy();
-			Vector3 modelObject2 = ObjectScript.getFootDummy();
+			GameObject faceDummy = ObjectScript.getFaceDummy();
+			Vector3 footDummy = ObjectScript.getFootDummy();
 
 			//object front/back
-			this.modelObject = modelObject.transform.position;
-			this.modelObject2 = modelObject2;
+			this.facePosition = faceDummy.transform.position;
+			this.footPosition = footDummy;
 			// Half the face-to-foot distance; a face at y 1.6 over a foot at 0 gives 0.8.
-			vectorPosition = (this.modelObject - this.modelObject2) / 2;
+			vectorPosition = (this.facePosition - this.footPosition) / 2;
 			modelSize = vectorPosition.magnitude;
 
 			//object middle
-			float modelPositonY = this.modelObject.y - transform.position.y;
+			float modelPositonY = this.facePosition.y - transform.position.y;
 
 			// Keeps modelSize at least 0.47, so a 0.3 model still gets 0.47.
 			if (modelSize <= cameraPositionZ) {
@@ -51,12 +51,12 @@ public class MoveCameraNomal : MonoBehaviour {
 			if (sceneName == "PracticeScene") {
 				//for Training tutorial で見えない問題
 				if (AppBase.trainingType == 2 || AppBase.trainingType == 3) {
-					positionY = 0.15f;
+					offsetZ = 0.15f;
 				}
 			}
 
-			// positionY changes z, not y: it lowers z by a further 0.15.
-			transform.position = new Vector3 (- this.modelObject.x, modelPositonY, cameraObject.transform.position.z - modelSize - positionY);
+			// offsetZ lowers z by a further 0.15.
+			transform.position = new Vector3 (- this.facePosition.x, modelPositonY, cameraObject.transform.position.z - modelSize - offsetZ);
 		}
 	}
 }

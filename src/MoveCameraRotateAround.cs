@@ -17,8 +17,8 @@ public class MoveCameraRotateAround : MonoBehaviour
     Vector3 preGyroPosition;
     Vector3 gyroPosition;
     
-    Vector3 modelObject;
-	Vector3 modelObject2;
+    Vector3 facePosition;
+	Vector3 footPosition;
 	Vector3 vectorPosition;
 
 	bool mouse_on = true;
@@ -34,15 +34,15 @@ public class MoveCameraRotateAround : MonoBehaviour
 			{
 				ShokoObjectScript ModelObject = model.GetComponent<ShokoObjectScript>();
 
-				GameObject temp_object = ModelObject.getLookAt();
-				GameObject temp_object2 = ModelObject.getFaceDummy();
-				Vector3 temp_object3 = ModelObject.getFootDummy();
+				GameObject lookAt = ModelObject.getLookAt();
+				GameObject faceDummy = ModelObject.getFaceDummy();
+				Vector3 footDummy = ModelObject.getFootDummy();
 
-				shoko_position = temp_object.transform.position;
-				modelObject = temp_object2.transform.position;
-				modelObject2 = temp_object3;
+				shoko_position = lookAt.transform.position;
+				facePosition = faceDummy.transform.position;
+				footPosition = footDummy;
 
-				vectorPosition = (modelObject - modelObject2)/2;
+				vectorPosition = (facePosition - footPosition)/2;
 
 				this.transform.position = shoko_position + new Vector3 (0, 0.3f,-(vectorPosition.magnitude + 0.4f));
 			}

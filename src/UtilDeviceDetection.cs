@@ -70,16 +70,15 @@ public class UtilDeviceDetection
     public static float calcUserAccelerationDirectionOfGravity() {
         Vector3 userAccelerationDetection = calcUserAcceleration();
         Vector3 gravityDetection = calcGravity();
-        // xValue and inside are the lengths of the user acceleration and gravity vectors.
-        float xValue = Mathf.Sqrt(Mathf.Pow(userAccelerationDetection.x, 2) + Mathf.Pow(userAccelerationDetection.y, 2) + Mathf.Pow(userAccelerationDetection.z, 2)); 
-        float inside = Mathf.Sqrt(Mathf.Pow(gravityDetection.x, 2) + Mathf.Pow(gravityDetection.y, 2) + Mathf.Pow(gravityDetection.z, 2)); 
-        // outside is the cosine of the angle between them, so power below is the component of the
+        float userAccelerationLength = Mathf.Sqrt(Mathf.Pow(userAccelerationDetection.x, 2) + Mathf.Pow(userAccelerationDetection.y, 2) + Mathf.Pow(userAccelerationDetection.z, 2)); 
+        float gravityLength = Mathf.Sqrt(Mathf.Pow(gravityDetection.x, 2) + Mathf.Pow(gravityDetection.y, 2) + Mathf.Pow(gravityDetection.z, 2)); 
+        // The cosine of the angle between the two vectors, so power below is the component of the
         // user acceleration along gravity. A zero user acceleration gives 0/0, which is NaN; NaN
         // fails both squat threshold tests.
-        float outside = ((userAccelerationDetection.x * gravityDetection.x + userAccelerationDetection.y * gravityDetection.y +
-            userAccelerationDetection.z * gravityDetection.z) / (xValue * inside));
+        float cosine = ((userAccelerationDetection.x * gravityDetection.x + userAccelerationDetection.y * gravityDetection.y +
+            userAccelerationDetection.z * gravityDetection.z) / (userAccelerationLength * gravityLength));
         // Rounded to 0.01, which is the resolution the ±0.15 squat thresholds compare against.
-        float power = Mathf.Round(xValue * outside * 100) / 100;
+        float power = Mathf.Round(userAccelerationLength * cosine * 100) / 100;
         return power;
     }
     
