@@ -154,9 +154,7 @@ public class AppBase
     /// </summary>
     public static void getResultAnimation( GameObject objectData)
     {
-        string animationData = null;
-
-        animationData = ANIMATION_RESULT;
+        string animationData = ANIMATION_RESULT;
 
         Animator _animator = objectData.GetComponent<Animator>();
         _animator.runtimeAnimatorController = (RuntimeAnimatorController)UnityEngine.Object.Instantiate(Resources.Load(animationData));

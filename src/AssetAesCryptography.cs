@@ -25,19 +25,15 @@ public class AssetAesCryptography
     rijndael.KeySize = KeySize;
     rijndael.BlockSize = BlockSize;
 
-    byte[] key = new byte[0];
-    byte[] iv = new byte[0];
-    key = System.Text.Encoding.UTF8.GetBytes (AesKey);
-    iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
+    byte[] key = System.Text.Encoding.UTF8.GetBytes (AesKey);
+    byte[] iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
 
     ICryptoTransform encryptor = rijndael.CreateEncryptor(key, iv);
 
     MemoryStream encryptStream = new System.IO.MemoryStream();
     CryptoStream cryptStream = new CryptoStream(encryptStream, encryptor, CryptoStreamMode.Write);
 
-    byte[] data = binData;
-
-    cryptStream.Write(data, 0, data.Length);
+    cryptStream.Write(binData, 0, binData.Length);
 
     // FlushFinalBlock writes the final PKCS7-padded block; without it the tail of the data is
     // lost. The output is padded up to a multiple of 32 bytes, e.g. 40 bytes of input give 64.
@@ -55,19 +51,16 @@ public class AssetAesCryptography
     rijndael.KeySize = KeySize;
     rijndael.BlockSize = BlockSize;
 
-    byte[] key = new byte[0];
-    byte[] iv = new byte[0];
-    key = System.Text.Encoding.UTF8.GetBytes (AesKey);
-    iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
+    byte[] key = System.Text.Encoding.UTF8.GetBytes (AesKey);
+    byte[] iv = System.Text.Encoding.UTF8.GetBytes (AesInitVector);
 
     ICryptoTransform decryptor = rijndael.CreateDecryptor(key, iv);
 
-    byte[] decryptData = binData;
     // The buffer is as long as the ciphertext; it is read until the stream ends and then cut to
     // the plaintext's length.
-    byte[] deData = new Byte[decryptData.Length];
+    byte[] deData = new Byte[binData.Length];
 
-    MemoryStream decryptStream = new MemoryStream(decryptData);
+    MemoryStream decryptStream = new MemoryStream(binData);
     CryptoStream cryptStream = new CryptoStream(decryptStream, decryptor, CryptoStreamMode.Read);
 
     int length = 0;

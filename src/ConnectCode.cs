@@ -27,17 +27,11 @@ public class ConnectCode
         // 暗号文対象文字列をbyte配列に取得
         int strLength = System.Text.Encoding.UTF8.GetBytes(text).Length;
 
-        // 余りが出る場合は、ブロック数にプラス１する。
-        int blockSize = strLength / CRYPT_AES_BLOCK_SIZE;
-        // Always adds one block, so a length that is an exact multiple of 16 still gets a full
-        // block of padding.
-        blockSize = blockSize + 1;
-
         // 足りない桁数を求める
-        int amari = 0;
-        // Always 1 to 16. For example, 5 bytes gives 16 - 5 = 11, so eleven chars of value 11 are
+        // Always 1 to 16, so a length that is an exact multiple of 16 still gets a full block of
+        // padding. For example, 5 bytes gives 16 - 5 = 11, so eleven chars of value 11 are
         // appended. 32 bytes gives 16.
-        amari = (CRYPT_AES_BLOCK_SIZE) - (strLength % (CRYPT_AES_BLOCK_SIZE));
+        int amari = CRYPT_AES_BLOCK_SIZE - (strLength % CRYPT_AES_BLOCK_SIZE);
 
         // 桁数調整
         for (int i = 0; i < amari; i++)
@@ -111,7 +105,7 @@ public class ConnectCode
         Array.Resize(ref strDec, length);
 
         // 最後の一文字を取得して、
-        int orgDigit = (int)strDec[strDec.Length - 1];
+        int orgDigit = strDec[strDec.Length - 1];
 
         // ブロック桁数より大きければ、解読に失敗したと認識
         if (orgDigit > strDec.Length)

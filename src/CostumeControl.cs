@@ -36,7 +36,7 @@ public class CostumeControl : MonoBehaviour {
     [SerializeField]
     private GameObject fadeImage = null;
 
-    private int costumeData = new int();
+    private int costumeData = 0;
 
     private Action fadeComplete = null;
 

@@ -66,7 +66,6 @@ public class GZIPutil {
 
         MemoryStream mso = new MemoryStream();
 
-        int totalReadBytes = 0;
         while( true ) {
             var buf = new byte[256];
             var read = stream.Read( buf, 0, 256 );
@@ -79,8 +78,6 @@ public class GZIPutil {
             if( read < 256 ) {
                 break;
             }
-
-            totalReadBytes += read;
         }
 
         stream.Close();

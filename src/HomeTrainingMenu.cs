@@ -70,8 +70,7 @@ public class HomeTrainingMenu : MonoBehaviour {
             styleButton.targetGraphic = _Image;
 
             // A copy made on each pass so every closure captures its own number.
-            int buttonIndex =  new int();
-            buttonIndex = i;
+            int buttonIndex = i;
             styleButton.onClick.AddListener(() => { homeControl.OnClickTrainingButton(buttonIndex); });
 
             // Passing false keeps the local layout, so UI scaling is not distorted.

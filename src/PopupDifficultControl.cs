@@ -41,7 +41,6 @@ public class PopupDifficultControl : MonoBehaviour
         item.sprite = sprites[index-1];
         item.color  = new Color(1,1,1, 1);
 
-        int getIndex = index;
         Button button       = itemObj.GetComponent<Button>();
         button.targetGraphic= item;
         button.onClick.AddListener( () =>

@@ -36,8 +36,6 @@ namespace MelroNex
 			time += Time.deltaTime;
 			
 			int iterations = 0;
-			
-			iterations = 0;
 			// Fixed-step accumulator. With solveRate 60, dt is about 0.0167, so a 0.05 s frame
 			// gives 3 iterations and the remainder carries over. Iterations are not capped.
 			while (time >= dt)
