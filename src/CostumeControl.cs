@@ -74,7 +74,7 @@ public class CostumeControl : MonoBehaviour {
 
         Image _image = clone.AddComponent<Image>();
         _image.sprite = exImage;
-        _image.color = new Color(1, 1, 1, 1);
+        _image.color = Color.white;
 
         // The costume currently worn gets a mark and no Button, so it cannot be chosen again.
         if (PlayerPrefsData.CostumeData == index)
@@ -85,7 +85,7 @@ public class CostumeControl : MonoBehaviour {
             Image _Image = seletObject.AddComponent<Image>();
             _Image.sprite = setCostumeMark;
             _Image.SetNativeSize();
-            _Image.color = new Color(1, 1, 1, 1);
+            _Image.color = Color.white;
         }
         else
         {

@@ -31,7 +31,7 @@ public class HomeControl : MonoBehaviour
 
     private GameObject shokoModel;
 
-    private int difficultLevelCount = 10;
+    private int difficultLevelCount = TRAINING_LEVEL_COUNT_EASY;
 
 
     //ボタン情報表示用リスト

@@ -65,7 +65,7 @@ public class HomeTrainingMenu : MonoBehaviour {
             GameObject _buttonObject = new GameObject("Training_" + i);
             Image _Image = _buttonObject.AddComponent<Image>();
             _Image.sprite = trainingIconList[i - 1];
-            _Image.color = new Color(1, 1, 1, 1);
+            _Image.color = Color.white;
             Button styleButton = _buttonObject.AddComponent<Button>();
             styleButton.targetGraphic = _Image;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AppDefine;
 
 public class MoveCameraNomal : MonoBehaviour {
 	private Quaternion gyro;
@@ -50,7 +51,7 @@ public class MoveCameraNomal : MonoBehaviour {
 			string sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 			if (sceneName == "PracticeScene") {
 				//for Training tutorial で見えない問題
-				if (AppBase.trainingType == 2 || AppBase.trainingType == 3) {
+				if (AppBase.trainingType == (int)TRAINING_MENU.PUSHUP_INDEX || AppBase.trainingType == (int)TRAINING_MENU.BACKEX_INDEX) {
 					offsetZ = 0.15f;
 				}
 			}

@@ -39,7 +39,7 @@ public class PopupDifficultControl : MonoBehaviour
         Image item = itemObj.GetComponent<Image>();
         
         item.sprite = sprites[index-1];
-        item.color  = new Color(1,1,1, 1);
+        item.color  = Color.white;
 
         Button button       = itemObj.GetComponent<Button>();
         button.targetGraphic= item;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using AppDefine;
 
 /// <summary>
 /// トレーニング画面制御.
@@ -183,7 +184,7 @@ public class PracticeControl : MonoBehaviour
         float _height4 = 1.3f;
 
         // Squats place the give-up button lower and closer to the centre.
-        if(getTrainingType == 4)
+        if(getTrainingType == (int)TRAINING_MENU.SQUAT_INDEX)
         {
             _height3 = 0.3f;
             _height4 = 1f;
@@ -220,16 +221,16 @@ public class PracticeControl : MonoBehaviour
         }
         
         switch (getTrainingType) {
-        case 1:
+        case (int)TRAINING_MENU.SITUP_INDEX:
             getSitUpCount(countUpFlag , trainingStatus);
             break;
-        case 2:
+        case (int)TRAINING_MENU.PUSHUP_INDEX:
             getPushUpCount(countUpFlag , trainingStatus);
             break;
-        case 3:
+        case (int)TRAINING_MENU.BACKEX_INDEX:
             getBackExtensionCount(countUpFlag , trainingStatus);
             break;
-        case 4:
+        case (int)TRAINING_MENU.SQUAT_INDEX:
             getSquatCount(countUpFlag , trainingStatus);
             break;
         }
@@ -466,7 +467,7 @@ public class PracticeControl : MonoBehaviour
         // Sets blend shape index 1 of the blow mesh to weight 0.
         blowRenderer.SetBlendShapeWeight(1,0.0f);
         
-        if (getTrainingType == 1) {
+        if (getTrainingType == (int)TRAINING_MENU.SITUP_INDEX) {
             AppBase.setModelFacialExpression(shokoObject , facialExpressionText , "default");
         }
         else{

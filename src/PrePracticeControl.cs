@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using AppDefine;
 
 public class PrePracticeControl : MonoBehaviour
 {
@@ -42,21 +43,21 @@ public class PrePracticeControl : MonoBehaviour
         // Sprites are indexed by trainingType - 1, so the Ready folder must hold one sprite per
         // type, in load order.
         image.sprite = sprites [AppBase.trainingType - 1];
-        image.color = new Color (1f, 1f, 1f, 1f);
+        image.color = Color.white;
 		
     	// Any other type leaves the message text as it was in the scene.
     	switch(AppBase.trainingType)
         {
-        	case 1:
+        	case (int)TRAINING_MENU.SITUP_INDEX:
           		message.text = TRAINING_SUBSCRIPTION_1;
           		break;
-          	case 2:
+          	case (int)TRAINING_MENU.PUSHUP_INDEX:
           		message.text = TRAINING_SUBSCRIPTION_2;
           		break;
-          	case 3:
+          	case (int)TRAINING_MENU.BACKEX_INDEX:
           		message.text = TRAINING_SUBSCRIPTION_3;
           		break;
-          	case 4:
+          	case (int)TRAINING_MENU.SQUAT_INDEX:
           		message.text = TRAINING_SUBSCRIPTION_4;
           		break;
         }
