@@ -217,7 +217,7 @@ public class AssetBundleLoader : SingletonMono<AssetBundleLoader>
             yield break;
         }
 
-        // OnSuccess runs before callBack, so melronex queued load has already started and this
+        // OnSuccess runs before callBack, so the following queued load has already started and this
         // bundle has been passed to UnloadAssetBundle when the caller receives the asset.
         OnSuccess();
 
@@ -259,7 +259,7 @@ public class AssetBundleLoader : SingletonMono<AssetBundleLoader>
 
     private void OnTimeOut( string assetBundleName )
     {
-        // With RETRY_COUNT 3, the user is offered up to three reloads of the same item. Melronex
+        // With RETRY_COUNT 3, the user is offered up to three reloads of the same item. A further
         // timeout after that is treated as a failure.
         if(_currentLoadBundle._retryCount < RETRY_COUNT) {
             // タイムアウトした場合は、ダウンロードリストの削除のみ行なって
@@ -288,7 +288,7 @@ public class AssetBundleLoader : SingletonMono<AssetBundleLoader>
     private void DownloadEnd()
     {
         Debug.Log( "ダウンロード終了" );
-        // Clearing the current entry lets melronex LoadAsset call start loading immediately.
+        // Clearing the current entry lets the following LoadAsset call start loading immediately.
         _currentLoadBundle = null;
         _loadBundleList.Clear();
     }

@@ -336,7 +336,7 @@ public class AudioManager : SingletonMono<AudioManager>
 
     private void FadeComplete()
     {
-        // Cleared before the callback runs, so Update stops changing the volume from melronex
+        // Cleared before the callback runs, so Update stops changing the volume from the following
         // frame on.
         _isFading = false;
 

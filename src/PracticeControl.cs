@@ -265,7 +265,7 @@ public class PracticeControl : MonoBehaviour
         firstAction(sitUpStatusText);
         
         // This tests the status passed in at the start of the frame, so a status change made above
-        // takes effect in this branch on melronex frame.
+        // takes effect in this branch on the following frame.
         if (sitUpStatusText == STATUS_DOWN)
         {
             // タイマーを加算

@@ -60,7 +60,7 @@ namespace MelroNex
 			else
 			{
 				// When no step is due, bones are posed with time / dt, a fraction in [0, 1) of
-				// melronex step.
+				// the following step.
 				for(int i = 0; i < boneRoots.Count; ++i){
 					PhysicalBone root = boneRoots[i];
 					if(root != null && root.isActiveAndEnabled == true)

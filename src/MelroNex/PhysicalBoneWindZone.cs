@@ -56,7 +56,7 @@ namespace MelroNex
 			forceTimer1 += Time.deltaTime;
 			forceTimer2 += Time.deltaTime;
 			
-			// r1 eases from the last random value to melronex over 1 s. The +0.2 keeps the main
+			// r1 eases from the last random value to a new one over 1 s. The +0.2 keeps the main
 			// wind between 0.2 and 1.0.
 			if(forceTimer1 < forceTime1){
 				r1 = Mathf.Lerp(prevRand1, rand1, (forceTimer1 / forceTime1)) + 0.2f;
